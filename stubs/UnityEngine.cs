@@ -85,8 +85,9 @@ namespace UnityEngine
 				for (var type = c.GetType(); type != typeof(Object); type = type.BaseType)
 					foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (f.GetValue(c) is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
-						else if (f.GetValue(c) is Object[] array)
+						var value = f.GetValue(c);
+						if (value is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
+						else if (value is Object[] array)
 						{
 							var copied = (Object[])array.Clone();
 							for (int i = 0; i < copied.Length; i++)
