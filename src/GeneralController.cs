@@ -40,7 +40,7 @@ public class GeneralController : MonoBehaviour
 	public void Cheat(int che)
 	{
 		Score += che;
-		ScoreText.text = Score.ToString("Score: 0");
+		ScoreText.text = (PlayerPrefs.GetInt("Score") + Score).ToString("Score: 0");
 	}
 
 	/// <summary>

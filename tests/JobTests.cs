@@ -127,7 +127,7 @@ public class JobTests
 		Assert.Equal(5, controller.EndFrame);
 		Assert.True(controller.FrameStart);
 		controller.Cheat(20);
-		Assert.Equal("Score: 50", controller.ScoreText.text);
+		Assert.Equal("Score: 150", controller.ScoreText.text);
 	}
 
 	[Fact]
