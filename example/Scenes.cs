@@ -20,7 +20,6 @@ public static class Scenes
 		Make("Campoint2").transform.position = new Vector3(0, 8, 55);
 		Make("CamTrig", "CamTrig").AddComponent<Collider>();
 		Make("Meat").AddComponent<AudioSource>();
-		Make("StartPlace").transform.position = new Vector3(0, 1, 10);
 		Make("Death").AddComponent<Death>();
 		var keeper = Make("Goalkeeper").AddComponent<Goalkeeper>();
 		keeper.Speed = 3;
@@ -45,29 +44,31 @@ public static class Scenes
 		gm.popupLose = Make("PopupLose", active: false);
 
 		var car = Make("Car", "Player", active: false);
-		car.AddComponent<RCCCarControllerV2>().speed = 20;
 		var controller = Make("GameManager").AddComponent<GeneralController>();
 		controller.Cars = new[] { car };
 		controller.ScoreText = Text("ScoreText", null);
-		var punch = Make("Punch").AddComponent<Punch>();
-		punch.Man = Rider();
-		punch.Rcc = car;
-		punch.ReadyToFly = true;
+		Launcher(car);
 		Make("BallInst").AddComponent<BallInst>().Scene = Engine.Prefab(Make("Pins"));
 	}
 
 	public static void Menu()
 	{
-		Make("StartPlace").transform.position = new Vector3(0, 1, 10);
 		var car = Make("Car", "Player");
-		car.AddComponent<RCCCarControllerV2>().speed = 20;
 		car.AddComponent<RCCAICarController>();
+		Launcher(car).Menu = true;
+		Make("All Audio Sources").AddComponent<AudioSource>();
+	}
+
+	// The car at 20, and the punch that throws the rider from StartPlace when the car hits it.
+	static Punch Launcher(GameObject car)
+	{
+		car.AddComponent<RCCCarControllerV2>().speed = 20;
+		Make("StartPlace").transform.position = new Vector3(0, 1, 10);
 		var punch = Make("Punch").AddComponent<Punch>();
 		punch.Man = Rider();
 		punch.Rcc = car;
 		punch.ReadyToFly = true;
-		punch.Menu = true;
-		Make("All Audio Sources").AddComponent<AudioSource>();
+		return punch;
 	}
 
 	// The rider prefab: RocketMan over 11 ragdoll parts, pushed once on its first frame.
