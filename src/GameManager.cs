@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour {
 		// Only a better star count is saved, so a weaker result never lowers a level's best.
 		if(PlayerPrefs.GetInt("levelStars" + PlayerPrefs.GetInt("levelCurrent")) < starNum)
 		{
-			PlayerPrefs.SetInt("levelStars" + PlayerPrefs.GetInt("levelCurrent").ToString(), starNum);
+			PlayerPrefs.SetInt("levelStars" + PlayerPrefs.GetInt("levelCurrent"), starNum);
 		}
 		WinText.text = (PlayerPrefs.GetInt("Score") + ScoresOnCurrentLevel).ToString("Total count: 0");
 		GameObject.Find("LANRIDORFlurry").GetComponent<LANRIDORFlurry>().pSetEventStr("Win Level " + PlayerPrefs.GetInt("levelCurrent"));
@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour {
 		ScoresOnCurrentLevel = 0;
 		
 		// The listener is on only when sound is 1; an unset key leaves it muted.
-		cameraAudioListener.enabled = (PlayerPrefs.GetInt("sound") == 1) ? true : false;
+		cameraAudioListener.enabled = PlayerPrefs.GetInt("sound") == 1;
 		
 		GameObject.Find("LANRIDORFlurry").GetComponent<LANRIDORFlurry>().pSetEventStr("Start Level " + PlayerPrefs.GetInt("levelCurrent"));
 		GameObject.Find("LANRIDORFlurry").GetComponent<LANRIDORFlurry>().pBeginTimedEvent("Time Level " + PlayerPrefs.GetInt("levelCurrent"));
