@@ -62,10 +62,10 @@ public class GameManager : MonoBehaviour {
 		Application.LoadLevel("Game");
 		
 	}
-	public void SoundPlay(string s)
+	public void SoundPlay(string soundName)
 	{
-		// s must name an active scene object carrying an AudioSource.
-		GameObject.Find(s).GetComponent<AudioSource>().Play();
+		// soundName must name an active scene object carrying an AudioSource.
+		GameObject.Find(soundName).GetComponent<AudioSource>().Play();
 	}
 	
 	public void ButtonMainMenu()

@@ -37,9 +37,9 @@ public class GeneralController : MonoBehaviour
 		GlobalScore = PlayerPrefs.GetInt("Score");
 	}
 
-	public void Cheat(int che)
+	public void Cheat(int points)
 	{
-		Score += che;
+		Score += points;
 		ScoreText.text = (PlayerPrefs.GetInt("Score") + Score).ToString("Score: 0");
 	}
 
@@ -47,9 +47,9 @@ public class GeneralController : MonoBehaviour
 	/// Each hit restarts the 5-second countdown, so the round ends 5 seconds after the last pin
 	/// falls.
 	/// </summary>
-	public void Hit(int i)
+	public void Hit(int points)
 	{
-		Score += i;
+		Score += points;
 		FrameStart = true;
 		EndFrame = 5;
 		// Shows banked points plus this round's, e.g. 120 banked and a 30-point hit read "Score:
