@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test per job of ../shared/JOBS.md, then the rules they rest on; each builds the example's scenes.
+// One test per job the scripts offer, then the rules they rest on; each builds the example's scenes.
 public class JobTests
 {
 	public JobTests()
